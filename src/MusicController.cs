@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class MusicController : MonoBehaviour
+{
+    public static MusicController instance;
+    public bool isAllowToPlay;
+    public AudioClip _moveDown;
+    public AudioClip _rotate;
+    public AudioClip _destroy;
+    bool isMuted;
+    private void Awake()
+    {
+        if(instance==null)
+        {
+            instance = this;
+        }
+    }
+
+    /// <summary>
+    /// The pos argument is ignored. Clips play at the camera, so volume never depends on where the
+    /// block is. isAllowToPlay gates all three sounds.
+    /// </summary>
+    public void MoveDown(Vector3 pos)
+    {
+        if(isAllowToPlay)
+        {
+            AudioSource.PlayClipAtPoint(_moveDown, Camera.main.transform.position);
+        }
+    }
+    public void Rotate(Vector3 pos)
+    {
+        if (isAllowToPlay)
+        {
+            AudioSource.PlayClipAtPoint(_rotate, Camera.main.transform.position);
+        }
+    }
+    public void Destroy(Vector3 pos)
+    {
+        if (isAllowToPlay)
+        {
+            AudioSource.PlayClipAtPoint(_destroy, Camera.main.transform.position);
+        }
+    }
+
+
+}
