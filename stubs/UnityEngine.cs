@@ -55,9 +55,10 @@ public class GameObject : Object
 
     public T AddComponent<T>() where T : Component, new()
     {
-        components.Add(new T { gameObject = this });
+        var component = new T { gameObject = this };
+        components.Add(component);
         Wake();
-        return GetComponent<T>();
+        return component;
     }
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
@@ -316,7 +317,7 @@ public static class Engine
             Resume(w.routine);
         }
         SendTriggers();
-        foreach (var o in doomed.ToList()) Kill(o);
+        doomed.ForEach(Kill);
         doomed.Clear();
     }
 
