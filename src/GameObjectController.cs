@@ -44,7 +44,7 @@ public class GameObjectController : MonoBehaviour
     void Update()
     {
         PlayerController();
-        if (IsValidPosition())
+        if (this.enabled && IsValidPosition())
         {
             if (Time.time - lastFall >= UIManager.instance.timeMove)
             {
@@ -197,7 +197,7 @@ public class GameObjectController : MonoBehaviour
         foreach (Transform childObject in transform)
         {
             GameObject newCube = Instantiate(_part, transform.position, Quaternion.identity);
-            Destroy(newCube);
+            Destroy(newCube, 0.4f);
         }
     }
 

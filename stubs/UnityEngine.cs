@@ -28,6 +28,13 @@ public class Object
     }
 
     public static void Destroy(GameObject obj) => Engine.doomed.Add(obj);
+    public static void Destroy(GameObject obj, float t) => Engine.Resume(DestroyLater(obj, t));
+
+    static IEnumerator DestroyLater(GameObject obj, float t)
+    {
+        yield return new WaitForSeconds(t);
+        Destroy(obj);
+    }
     public static void DontDestroyOnLoad(Object target) { }
 }
 

@@ -98,6 +98,15 @@ public class GameTests
         Assert.Equal(1, piece.transform.position.y);
         Engine.Frame(0.1f);
         Assert.Same(next, Play.Piece.gameObject);
+
+        // A drop that lands and clears a row leaves the rest of the piece on the row it moved to.
+        var tee = Play.Start("T");
+        for (int i = 0; i < 3; i++) Engine.Frame(0.1f, KeyCode.UpArrow);
+        Play.Fill(1, 6);
+        while (tee.transform.position.y > 2) Engine.Frame(0.1f, KeyCode.DownArrow);
+        UIManager.instance.pressDown = true;
+        Engine.Frame(0.1f);
+        Assert.Equal("7,1 6,1 5,1", Play.Cells(tee));
     }
 
     [Fact]
