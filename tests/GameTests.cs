@@ -103,7 +103,7 @@ public class GameTests
         var tee = Play.Start("T");
         for (int i = 0; i < 3; i++) Engine.Frame(0.1f, KeyCode.UpArrow);
         Play.Fill(1, 6);
-        while (tee.transform.position.y > 2) Engine.Frame(0.1f, KeyCode.DownArrow);
+        for (int i = 0; tee.transform.position.y > 2 && i < 30; i++) Engine.Frame(0.1f, KeyCode.DownArrow);
         UIManager.instance.pressDown = true;
         Engine.Frame(0.1f);
         Assert.Equal("7,1 6,1 5,1", Play.Cells(tee));
