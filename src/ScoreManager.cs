@@ -7,7 +7,7 @@ public class ScoreManager : MonoBehaviour
 {
     public static ScoreManager instance;
     public int score;
-    int temp = 1;
+    int streak = 1;
     void Awake()
     {
         if (instance == null)
@@ -26,18 +26,18 @@ public class ScoreManager : MonoBehaviour
     }
     /// <summary>
     /// Each call adds one more than the last, so three quick calls score 2+3+4 = 9. A streak ends
-    /// two seconds after its first call, when that call's coroutine sets temp back to 1.
+    /// two seconds after its first call, when that call's coroutine sets streak back to 1.
     /// </summary>
     public void IncrementScore()
     {
-        temp++;
+        streak++;
         StartCoroutine(ScoreIncreasing());
     }
     IEnumerator ScoreIncreasing()
     {
-        score += temp;
+        score += streak;
         yield return new WaitForSeconds(2f);
-        temp = 1;
+        streak = 1;
     }
     public void StopScore()
     {
