@@ -95,9 +95,9 @@ public class m_FBController : MonoBehaviour
         string content = "I scored " + ScoreManager.instance.score + " on Brick Game Classic 1984. Can you beat my score?";
         System.Uri link = new System.Uri("https://play.google.com/store/apps/details?id=com.example.brickgameclassic");
         System.Uri image = new System.Uri("https://i.imgur.com/WS3wpqI.png");
-        FB.ShareLink(link,content, "Enjoy your game.", image, iShareResult);
+        FB.ShareLink(link,content, "Enjoy your game.", image, ShareCallback);
     }
-    void iShareResult(IShareResult vl)
+    void ShareCallback(IShareResult result)
     {
 
     }
