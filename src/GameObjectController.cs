@@ -52,7 +52,7 @@ public class GameObjectController : MonoBehaviour
                 if (IsValidPosition())
                 {
                     // It s valid. Update grid.
-                    MusicController.instance.MoveDown(transform.position);
+                    MusicController.instance.PlayMoveDown(transform.position);
                     UpdateGrid();
 
                 }
@@ -99,7 +99,7 @@ public class GameObjectController : MonoBehaviour
 
                     if (IsValidPosition())
                     {
-                        MusicController.instance.Rotate(transform.position);
+                        MusicController.instance.PlayRotate(transform.position);
                         UpdateGrid();
                     }
                     else
@@ -114,7 +114,7 @@ public class GameObjectController : MonoBehaviour
 
                     if (IsValidPosition())
                     {
-                        MusicController.instance.Rotate(transform.position);
+                        MusicController.instance.PlayRotate(transform.position);
                         UpdateGrid();
                     }
                     else
@@ -135,7 +135,7 @@ public class GameObjectController : MonoBehaviour
 
                         if (IsValidPosition())
                         {
-                            MusicController.instance.Rotate(transform.position);
+                            MusicController.instance.PlayRotate(transform.position);
                             UpdateGrid();
                         }
                         else
@@ -153,7 +153,7 @@ public class GameObjectController : MonoBehaviour
                     if (IsValidPosition())
                     {
                         // It s valid. Update grid.
-                        MusicController.instance.MoveDown(transform.position);
+                        MusicController.instance.PlayMoveDown(transform.position);
                         UpdateGrid();
                     }
                     else
@@ -174,7 +174,7 @@ public class GameObjectController : MonoBehaviour
 
                     if (IsValidPosition())
                     {
-                        MusicController.instance.Rotate(transform.position);
+                        MusicController.instance.PlayRotate(transform.position);
                         UpdateGrid();
                     }
                     else

@@ -42,7 +42,7 @@ public class Grid
         }
         // handle score
         ScoreManager.instance.IncrementScore();
-        MusicController.instance.Destroy(Camera.main.transform.position);
+        MusicController.instance.PlayDestroy(Camera.main.transform.position);
         UIManager.instance.ScoreText();
 
         UIManager.instance.CheckLevel();

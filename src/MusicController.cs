@@ -20,21 +20,21 @@ public class MusicController : MonoBehaviour
     /// The pos argument is ignored. Clips play at the camera, so volume never depends on where the
     /// block is. isAllowToPlay gates all three sounds.
     /// </summary>
-    public void MoveDown(Vector3 pos)
+    public void PlayMoveDown(Vector3 pos)
     {
         if(isAllowToPlay)
         {
             AudioSource.PlayClipAtPoint(_moveDown, Camera.main.transform.position);
         }
     }
-    public void Rotate(Vector3 pos)
+    public void PlayRotate(Vector3 pos)
     {
         if (isAllowToPlay)
         {
             AudioSource.PlayClipAtPoint(_rotate, Camera.main.transform.position);
         }
     }
-    public void Destroy(Vector3 pos)
+    public void PlayDestroy(Vector3 pos)
     {
         if (isAllowToPlay)
         {
