@@ -204,7 +204,7 @@ public class GameObjectController : MonoBehaviour
     public void ActiveScript()
     {
         SpawningGameObject.instance.scriptFlag = true;
-        SpawningGameObject.instance.ScriptFlag();
+        SpawningGameObject.instance.ActivatePreview();
     }
     
     /// <summary>
@@ -238,7 +238,7 @@ public class GameObjectController : MonoBehaviour
         if (transform.position.y == SpawningGameObject.instance.transform.position.y)
         {
             SpawningGameObject.instance.isFlag = true;
-            SpawningGameObject.instance.ThisIsAFlag();
+            SpawningGameObject.instance.SpawnPreview();
         }
        
     }

@@ -25,9 +25,10 @@ public class SpawningGameObject : MonoBehaviour
         }
     }
     /// <summary>
-    /// Makes the first preview piece once. Clearing isFlag stops further calls from spawning more.
+    /// Makes the next preview piece, once for each time isFlag is set. Clearing isFlag stops further
+    /// calls from spawning more.
     /// </summary>
-    public void ThisIsAFlag()
+    public void SpawnPreview()
     {
         if(isFlag)
         {
@@ -39,7 +40,7 @@ public class SpawningGameObject : MonoBehaviour
     /// Activates the piece held in go, which is the current preview, once for each time scriptFlag
     /// is set. go must already exist.
     /// </summary>
-    public void ScriptFlag()
+    public void ActivatePreview()
     {
         if(scriptFlag)
         {
@@ -67,15 +68,15 @@ public class SpawningGameObject : MonoBehaviour
     }
     public void InstantiateParticle(Vector3 pos, Quaternion rotate)
     {
-        GameObject go = Instantiate(_part, pos, rotate);
+        GameObject particle = Instantiate(_part, pos, rotate);
         // WaitForSeconds uses scaled time, so while timeScale is 0 the particle stays until play
         // resumes.
-        StartCoroutine(DestroyOB(go));
+        StartCoroutine(DestroyOB(particle));
     }
-    IEnumerator DestroyOB(GameObject go)
+    IEnumerator DestroyOB(GameObject particle)
     {
         yield return new WaitForSeconds(0.4f);
-        Destroy(go);
+        Destroy(particle);
     }
     IEnumerator Delay(float v, System.Action action)
     {
