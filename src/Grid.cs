@@ -37,7 +37,7 @@ public class Grid
         }
         for (int x = 0; x < width; ++x)
         {
-            SpawningGameObject.instance.InstantiateParticle(grid[x, y].transform.position, grid[x, y].transform.rotation);
+            SpawningGameObject.instance.InstantiateParticle(grid[x, y].position, grid[x, y].rotation);
             grid[x, y] = null;
         }
         // handle score
